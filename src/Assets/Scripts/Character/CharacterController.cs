@@ -1,0 +1,73 @@
+using System;
+using UnityEngine;
+
+namespace PlayerScripts
+{
+    [RequireComponent(typeof(InputController))]
+    [SelectionBase]
+    public class CharacterController : MonoBehaviour
+    {
+        [Header("Movimentation and Controll")]
+        [SerializeField] private Camera mainCameraReference;
+        [SerializeField] private InputController controller;
+        [SerializeField] private float rotationVelocity = 10f;
+        [SerializeField] private float CharacterMovimentVelocity = 6.4f;
+        private Rigidbody rigidbody;
+        private void Awake()
+        {
+        }
+
+        private void Start() => rigidbody = GetComponent<Rigidbody>();
+        private void FixedUpdate() => HandleMoviment();
+        private void HandleMoviment()
+        {
+            Vector3 desireDirection = Calcules.GetDesiredDirectionWithMagnitude(controller.MovimentDirection, mainCameraReference);
+
+            rigidbody.velocity = desireDirection * CharacterMovimentVelocity;
+            HandlePlayerRotation(desireDirection);
+        }
+        private void HandlePlayerRotation(Vector3 direction)
+        {
+            if (direction == Vector3.zero) return;
+            Quaternion newRotation = Quaternion.LookRotation(direction);
+            transform.rotation = Quaternion.Lerp(transform.rotation, newRotation, Time.deltaTime * rotationVelocity);
+        }
+
+        private void Interact()
+        {
+
+        }
+        private void Action()
+        {
+
+        }
+        private void Dash()
+        {
+
+            Debug.Log("dash!!!");
+
+        }
+        private void Sprint()
+        {
+            Debug.Log("Sprint!!!");
+
+        }
+    }
+    public class InputController : MonoBehaviour
+    {
+        [SerializeField] private Vector2 _movimentDirection;
+        public Vector2 MovimentDirection
+        {
+            get => _movimentDirection;
+        }
+        public bool IsMoving
+        {
+            get => _movimentDirection.x != 0 || _movimentDirection.y != 0;
+        }
+        private void Update()
+        {
+            _movimentDirection = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+public interface IDamageable
+{
+    event Action<int> OnDamage;
+    void DealDamage(uint damageAmount);
+}
