@@ -1,6 +1,7 @@
 using PlayerScripts;
 using UnityEngine;
 using UnityEngine.AI;
+using CharacterController = PlayerScripts.CharacterController;
 
 namespace EnemyScripts
 {
