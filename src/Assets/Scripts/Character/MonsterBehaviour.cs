@@ -16,7 +16,7 @@ namespace EnemyScripts
         [SerializeField] private MonsterCombatBehaviour combatScript;
         public float TargetDistanceFromAttackRange
         {
-            get => (targetPlayer.transform.position - combatScript.AttackTrigget.transform.position).sqrMagnitude;
+            get => (targetPlayer.transform.position - combatScript.AttackTrigger.transform.position).sqrMagnitude;
         }
 
         private void Start()
@@ -57,7 +57,7 @@ namespace EnemyScripts
         [SerializeField] private GameObject attackTrigger;
         public int Damage { get => damage; }
         public float AttackRange { get => attackRange; }
-        public GameObject AttackTrigget { get => attackTrigger; }
+        public GameObject AttackTrigger { get => attackTrigger; }
         private float lastAttack = 0f;
         public void Attack()
         {
