@@ -18,13 +18,13 @@ namespace PlayerScripts
         }
 
         private void Start() => rigidbody = GetComponent<Rigidbody>();
-        private void FixedUpdate() => HandleMoviment();
-        private void HandleMoviment()
+        private void FixedUpdate() => HandleMovement();
+        private void HandleMovement()
         {
-            Vector3 desireDirection = Calcules.GetDesiredDirectionWithMagnitude(controller.MovimentDirection, mainCameraReference);
+            Vector3 desiredDirection = Calcules.GetDesiredDirectionWithMagnitude(controller.MovementDirection, mainCameraReference);
 
-            rigidbody.velocity = desireDirection * CharacterMovimentVelocity;
-            HandlePlayerRotation(desireDirection);
+            rigidbody.velocity = desiredDirection * CharacterMovimentVelocity;
+            HandlePlayerRotation(desiredDirection);
         }
         private void HandlePlayerRotation(Vector3 direction)
         {
@@ -56,7 +56,7 @@ namespace PlayerScripts
     public class InputController : MonoBehaviour
     {
         [SerializeField] private Vector2 _movimentDirection;
-        public Vector2 MovimentDirection
+        public Vector2 MovementDirection
         {
             get => _movimentDirection;
         }
